@@ -41,7 +41,9 @@ public static class GameScene {
 		return Engine.Prefab(car);
 	}
 
-	// A road piece, 100 long from its origin along +z, children in the order Generic reads them:
+	public const float PieceLength = 50f;
+
+	// A road piece, PieceLength long from its origin along +z, children in the order Generic reads them:
 	// 0 the road with its curbs, 1 the front joint, 2 the rear joint, 3/4 and 5/6 the spawn points
 	// of the oncoming lanes and of the player's (left, right). The rear joint is turned 180 degrees
 	// about its forward axis, so its yaw stays the piece's: turned about y, Generic's BackGeneration
@@ -52,13 +54,13 @@ public static class GameScene {
 		piece.tag = tag;
 		GameObject road = Child(piece, "road", Vector3.zero);
 		foreach (float x in new float[] { -10.5f, -3.5f, 3.5f })
-			Box(Child(road, "bordur", new Vector3(x, 1f, 50f)), new Vector3(0.3f, 0.6f, 100f)).tag = "bordur";
-		Child(piece, "front", new Vector3(0f, 0f, 100f));
-		Child(piece, "rear", new Vector3(0f, 0f, -100f)).transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
-		Child(piece, "oncomingL", new Vector3(-8.75f, 1f, 50f));
-		Child(piece, "oncomingR", new Vector3(-5.25f, 1f, 50f));
-		Child(piece, "aheadL", new Vector3(-1.75f, 1f, 50f), 180f);
-		Child(piece, "aheadR", new Vector3(1.75f, 1f, 50f), 180f);
+			Box(Child(road, "bordur", new Vector3(x, 1f, PieceLength / 2f)), new Vector3(0.3f, 0.6f, PieceLength)).tag = "bordur";
+		Child(piece, "front", new Vector3(0f, 0f, PieceLength));
+		Child(piece, "rear", new Vector3(0f, 0f, -PieceLength)).transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
+		Child(piece, "oncomingL", new Vector3(-8.75f, 1f, PieceLength / 2f));
+		Child(piece, "oncomingR", new Vector3(-5.25f, 1f, PieceLength / 2f));
+		Child(piece, "aheadL", new Vector3(-1.75f, 1f, PieceLength / 2f), 180f);
+		Child(piece, "aheadR", new Vector3(1.75f, 1f, PieceLength / 2f), 180f);
 		return Engine.Prefab(piece);
 	}
 
@@ -96,7 +98,7 @@ public static class GameScene {
 			{
 				Transform t = piece.Instantiated.transform;
 				float along = Vector3.Dot(player.transform.position - t.position, t.forward);
-				if (along >= 0f && along < 100f) player.transform.rotation = Quaternion.Euler(0f, t.rotation.eulerAngles.y, 0f);
+				if (along >= 0f && along < PieceLength) player.transform.rotation = Quaternion.Euler(0f, t.rotation.eulerAngles.y, 0f);
 			}
 		player.GetComponent<Rigidbody>().velocity = player.transform.forward * (speed / 3.6f);
 	}

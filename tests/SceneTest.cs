@@ -13,17 +13,32 @@ public abstract class SceneTest {
 		PlayerPrefs.DeleteAll();
 	}
 
+	// The example's scene with the first car, after its first frame.
+	protected static Generic Play()
+	{
+		PlayerPrefs.SetInt("select", 1);
+		GameScene.Build();
+		Engine.RunFrame();
+		return GameObject.FindWithTag("Player").GetComponent<Generic>();
+	}
+
+	// The example's player car alone, with that road and traffic, before its first frame.
+	protected static Generic PlayerCar(GameObject[] road, GameObject[] traffic)
+	{
+		return ((GameObject)Object.Instantiate(GameScene.PlayerCar("Car", road, traffic))).GetComponent<Generic>();
+	}
+
 	protected static void Run(int frames)
 	{
 		for (int i = 0; i < frames; i++) Engine.RunFrame();
 	}
 
 	// The player drives the car at speed km/h for that many frames.
-	protected static void Drive(GameObject player, float speed, int frames)
+	protected static void Drive(Generic player, float speed, int frames)
 	{
 		for (int i = 0; i < frames; i++)
 		{
-			GameScene.Drive(player, speed);
+			GameScene.Drive(player.gameObject, speed);
 			Engine.RunFrame();
 		}
 	}
