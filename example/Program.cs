@@ -28,7 +28,7 @@ public static class Program {
 			{
 				Engine.RunFrame();
 			}
-			catch (IndexOutOfRangeException)
+			catch (IndexOutOfRangeException) when (frame == 1)
 			{
 				Console.WriteLine("SozdanieAvto: no car chosen in the garage (select is missing)");
 				return 1;
