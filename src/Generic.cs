@@ -58,8 +58,8 @@ public class Generic : MonoBehaviour
 	void Update ()
 	{
 		// Km is the distance banked in KmPlus before the last origin shift plus the straight-line
-		// distance from the current origin, scaled by 0.01; after a shift the car sits on the
-		// axis, so banking Km keeps the total from dropping.
+		// distance from the current origin, scaled by 0.01; a shift banks Km less the distance
+		// that stays after it, so the total neither drops nor jumps.
 		Km = KmPlus + Mathf.Sqrt(transform.position.z * transform.position.z + transform.position.x * transform.position.x) * 0.01f;
 		// Signed speed along the car's own forward axis; the dead band of 0.1 either side keeps
 		// napravlenie unchanged while the car is nearly stopped.
@@ -117,12 +117,12 @@ public class Generic : MonoBehaviour
 		// same while coordinates stay small.
 		if(Mathf.Abs(transform.position.z) > 250.0f)
 		{
-			KmPlus = Km;
+			KmPlus = Km - Mathf.Abs(transform.position.x) * 0.01f;
 			float Diff = transform.position.z;
 			transform.position = new Vector3(transform.position.x,transform.position.y,
 			                                 transform.position.z - Diff);
-			// Only one road chain is moved, chosen by the orientation and direction pair; the
-			// other chain is not offset here.
+			// One road chain is moved, chosen by the orientation and direction pair; the other
+			// chain, which shares only its first piece with it, is moved after it.
 			if(orientation ==  1 && napravlenie ==  1)
 			{
 				for (int i=0; i < FwdGens.Count; i++)
@@ -159,6 +159,13 @@ public class Generic : MonoBehaviour
 					                                                         FwdGens[i].Instantiated.transform.position.z - Diff);
 				}
 			}
+			List<RoadGenerated> OtherGens = orientation == napravlenie ? BackGens : FwdGens;
+			for (int i=1; i < OtherGens.Count; i++)
+			{
+				OtherGens[i].Instantiated.transform.position = new Vector3(OtherGens[i].Instantiated.transform.position.x,
+				                                                           OtherGens[i].Instantiated.transform.position.y,
+				                                                           OtherGens[i].Instantiated.transform.position.z - Diff);
+			}
 			for (int i=0; i < insT.Count; i++)
 			{
 				insT[i].Instantiated.transform.position = new Vector3(insT[i].Instantiated.transform.position.x,
@@ -175,7 +182,7 @@ public class Generic : MonoBehaviour
 		// Same shift as above, applied to the x axis.
 		if(Mathf.Abs(transform.position.x) > 250.0f)
 		{
-			KmPlus = Km;
+			KmPlus = Km - Mathf.Abs(transform.position.z) * 0.01f;
 			float Diff = transform.position.x;
 			transform.position = new Vector3(transform.position.x - Diff,transform.position.y,
 			                                 transform.position.z);
@@ -214,6 +221,13 @@ public class Generic : MonoBehaviour
 					                                                         FwdGens[i].Instantiated.transform.position.y,
 					                                                         FwdGens[i].Instantiated.transform.position.z);
 				}
+			}
+			List<RoadGenerated> OtherGens = orientation == napravlenie ? BackGens : FwdGens;
+			for (int i=1; i < OtherGens.Count; i++)
+			{
+				OtherGens[i].Instantiated.transform.position = new Vector3(OtherGens[i].Instantiated.transform.position.x - Diff,
+				                                                           OtherGens[i].Instantiated.transform.position.y,
+				                                                           OtherGens[i].Instantiated.transform.position.z);
 			}
 			for (int i=0; i < insT.Count; i++)
 			{

@@ -53,13 +53,16 @@ public class RoadTests : SceneTest {
 	}
 
 	[Theory]
-	[InlineData(0f, 260f)]
-	[InlineData(260f, 0f)]
-	public void FarFromTheOriginCarRoadAndTrafficMoveBack(float x, float z)
+	[InlineData(0f, 260f, 90f)]
+	[InlineData(260f, 0f, 90f)]
+	[InlineData(20f, 260f, -20f)]
+	[InlineData(260f, 20f, -20f)]
+	public void FarFromTheOriginCarRoadAndTrafficMoveBack(float x, float z, float speed)
 	{
 		PlayerPrefs.SetInt("turns", 1);
 		Generic road = Play();
 		Drive(road, 90f, 200);
+		Drive(road, speed, 150);
 		Drive(road, 0f, 1);
 		Assert.NotEmpty(road.insT);
 		float km = road.Km;
@@ -67,15 +70,18 @@ public class RoadTests : SceneTest {
 		car.position = car.position + new Vector3(x, 0f, z);
 		List<Transform> moved = new List<Transform>();
 		foreach (RoadGenerated piece in road.FwdGens) moved.Add(piece.Instantiated.transform);
+		foreach (RoadGenerated piece in road.BackGens) moved.Add(piece.Instantiated.transform);
 		foreach (TraffGenerated traffic in road.insT) moved.Add(traffic.Instantiated.transform);
 		foreach (TraffGenerated traffic in road.insTT) moved.Add(traffic.Instantiated.transform);
 		List<Vector3> relative = moved.ConvertAll(t => t.position - car.position);
 		Engine.RunFrame();
-		Assert.True(Mathf.Abs(x > 0f ? car.position.x : car.position.z) < 1f);
+		Assert.True(Mathf.Abs(x > z ? car.position.x : car.position.z) < 1f);
 		for (int i = 0; i < moved.Count; i++)
 			Near(relative[i], moved[i].position - car.position, 0.5f);
 		Assert.True(road.Km >= km);
 		float shifted = road.Km;
+		Engine.RunFrame();
+		Assert.Equal(shifted, road.Km, 3);
 		Drive(road, 90f, 5);
 		Assert.True(road.Km >= shifted);
 	}
